@@ -46,6 +46,8 @@ namespace GradDlgXControl1
 
 		[MethodImpl(MethodImplOptions.InternalCall), DispId(35)]
 		public virtual extern int Execute([In, MarshalAs(UnmanagedType.BStr)] string Msg, [In] int Flags, [In] int HelpCtx);
+
+		public virtual extern event IGradDlgXEvents_OnContextHelpEventHandler OnContextHelp;
 	}
 
 	[ComImport, TypeLibType(TypeLibTypeFlags.FDispatchable), Guid("9C77F8F0-A784-4386-BC46-55365A45A454"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
@@ -187,7 +189,7 @@ namespace GradDlgXControl1
 
 		public void Dispose()
 		{
-			Finalize();
+			typeof(object).GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 			GC.SuppressFinalize(this);
 		}
 	}
