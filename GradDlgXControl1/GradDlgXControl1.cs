@@ -96,10 +96,8 @@ namespace GradDlgXControl1
 
 		private void Init()
 		{
-			System.Runtime.InteropServices.ComTypes.IConnectionPoint iConnectionPoint = null;
-			Guid g = new Guid(new byte[] { 240, 248, 119, 156, 132, 167, 134, 67, 188, 70, 85, 54, 90, 69, 164, 84 });
-			m_ConnectionPointContainer.FindConnectionPoint(ref g, out iConnectionPoint);
-			m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)iConnectionPoint;
+			Guid riid = typeof(IGradDlgXEvents).GUID;
+			m_ConnectionPointContainer.FindConnectionPoint(ref riid, out m_ConnectionPoint);
 			m_aEventSinkHelpers = new ArrayList();
 		}
 

@@ -28,12 +28,10 @@ namespace TellTailXControl1
         /// </summary>
         private void Init()
         {
-			System.Runtime.InteropServices.ComTypes.IConnectionPoint pCP = null;
-			// Advise later hands this connection point an ITellTailXEvents_SinkHelper, so this id
-			// must name the interface that helper implements.
-			Guid riid = new Guid(new byte[] { 0x61, 190, 0xe2, 0x15, 0x26, 0x1b, 0xf3, 0x47, 0xa7, 0xf4, 0xc0, 0xd8, 0xc6, 0xeb, 0x48, 0xee });
-			m_ConnectionPointContainer.FindConnectionPoint(ref riid, out pCP);
-			this.m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint) pCP;
+            // Advise later hands this connection point an ITellTailXEvents_SinkHelper, so this id
+            // must name the interface that helper implements.
+            Guid riid = typeof(ITellTailXEvents).GUID;
+            m_ConnectionPointContainer.FindConnectionPoint(ref riid, out this.m_ConnectionPoint);
             this.m_aEventSinkHelpers = new ArrayList();
         }
 
