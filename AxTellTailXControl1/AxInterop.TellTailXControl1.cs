@@ -361,10 +361,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("Execute", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            // The cast to bool has no effect here; the result is passed straight back from the
-            // control.
-            bool __retVal = (bool) ocx.Execute();
-            return __retVal;
+            return ocx.Execute();
         }
         public virtual uint GetErrorCode()
         {
@@ -373,8 +370,7 @@ namespace AxTellTailXControl1
                 throw new AxHost.InvalidActiveXStateException("GetErrorCode", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
             // The value comes from the control as an unsigned code and is returned unchanged.
-            uint __retVal = (uint) ocx.GetErrorCode();
-            return __retVal;
+            return ocx.GetErrorCode();
         }
         public virtual bool InMainInstance()
         {
@@ -382,8 +378,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("InMainInstance", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            bool __retVal = (bool) ocx.InMainInstance();
-            return __retVal;
+            return ocx.InMainInstance();
         }
         public virtual bool CopyData()
         {
@@ -391,8 +386,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("CopyData", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            bool __retVal = (bool) ocx.CopyData();
-            return __retVal;
+            return ocx.CopyData();
         }
         public virtual string GetCommandTail()
         {
@@ -400,8 +394,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("GetCommandTail", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            string __retVal = (string) ocx.GetCommandTail();
-            return __retVal;
+            return ocx.GetCommandTail();
         }
         public virtual string GetWorkingDir()
         {
@@ -409,8 +402,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("GetWorkingDir", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            string __retVal = (string) ocx.GetWorkingDir();
-            return __retVal;
+            return ocx.GetWorkingDir();
         }
         public virtual string GetSecondaryExe()
         {
@@ -418,8 +410,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("GetSecondaryExe", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            string __retVal = (string) ocx.GetSecondaryExe();
-            return __retVal;
+            return ocx.GetSecondaryExe();
         }
         public virtual string GetUserString()
         {
@@ -427,8 +418,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("GetUserString", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            string __retVal = (string) ocx.GetUserString();
-            return __retVal;
+            return ocx.GetUserString();
         }
         public virtual void SetUserString(string newString)
         {
@@ -452,8 +442,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("DrawTextBiDiModeFlagsReadingOnly", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int __retVal = (int) ocx.DrawTextBiDiModeFlagsReadingOnly();
-            return __retVal;
+            return ocx.DrawTextBiDiModeFlagsReadingOnly();
         }
         public virtual void InitiateAction()
         {
@@ -469,8 +458,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("IsRightToLeft", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            bool __retVal = (bool) ocx.IsRightToLeft();
-            return __retVal;
+            return ocx.IsRightToLeft();
         }
         public virtual bool UseRightToLeftReading()
         {
@@ -478,8 +466,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("UseRightToLeftReading", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            bool __retVal = (bool) ocx.UseRightToLeftReading();
-            return __retVal;
+            return ocx.UseRightToLeftReading();
         }
         public virtual bool UseRightToLeftScrollBar()
         {
@@ -487,8 +474,7 @@ namespace AxTellTailXControl1
             {
                 throw new AxHost.InvalidActiveXStateException("UseRightToLeftScrollBar", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            bool __retVal = (bool) ocx.UseRightToLeftScrollBar();
-            return __retVal;
+            return ocx.UseRightToLeftScrollBar();
         }
     }
 
@@ -509,30 +495,25 @@ namespace AxTellTailXControl1
         }
         public virtual void OnSecondaryInstance()
         {
-            System.EventArgs e = new System.EventArgs();
             // The sender is always the host control, not the multicaster, so handlers can cast
             // sender to AxTellTailX.
-            parent.RaiseOnOnSecondaryInstance(parent, e);
+            parent.RaiseOnOnSecondaryInstance(parent, new EventArgs());
         }
         public virtual void OnMapFileFailure()
         {
-            System.EventArgs e = new System.EventArgs();
-            parent.RaiseOnOnMapFileFailure(parent, e);
+            parent.RaiseOnOnMapFileFailure(parent, new EventArgs());
         }
         public virtual void OnMutexFailure()
         {
-            System.EventArgs e = new System.EventArgs();
-            parent.RaiseOnOnMutexFailure(parent, e);
+            parent.RaiseOnOnMutexFailure(parent, new EventArgs());
         }
         public virtual void OnWriteUserString()
         {
-            System.EventArgs e = new System.EventArgs();
-            parent.RaiseOnOnWriteUserString(parent, e);
+            parent.RaiseOnOnWriteUserString(parent, new EventArgs());
         }
         public virtual void OnReadUserString()
         {
-            System.EventArgs e = new System.EventArgs();
-            parent.RaiseOnOnReadUserString(parent, e);
+            parent.RaiseOnOnReadUserString(parent, new EventArgs());
         }
     }
 }
