@@ -14,15 +14,11 @@ namespace AxTellTailXControl1
     [AxHost.Clsid("{e902b86b-3432-4a44-942b-764480c24282}")]
     public class AxTellTailX : AxHost
     {
-#pragma warning disable 0108
-#pragma warning disable 0649
         /// <summary>
         /// Interface pointer to the hosted control; it stays null until AttachInterfaces succeeds,
         /// and every member below checks it before forwarding a call.
         /// </summary>
         TellTailXControl1.ITellTailX ocx = null;
-#pragma warning restore 0108
-#pragma warning restore 0649
 
         AxTellTailXEventMulticaster eventMulticaster;
         AxHost.ConnectionPointCookie cookie;
@@ -32,7 +28,7 @@ namespace AxTellTailXControl1
         /// host creates the same COM control.
         /// </summary>
         public AxTellTailX() : base("e902b86b-3432-4a44-942b-764480c24282")
-       {
+        {
         }
 
         [DispId(-514)]
@@ -319,31 +315,31 @@ namespace AxTellTailXControl1
             catch (Exception) {
             }
         }
-        public event System.EventHandler OnSecondaryInstance;
-        public event System.EventHandler OnMapFileFailure;
-        public event System.EventHandler OnMutexFailure;
-        public event System.EventHandler OnWriteUserString;
-        public event System.EventHandler OnReadUserString;
+        public event EventHandler OnSecondaryInstance;
+        public event EventHandler OnMapFileFailure;
+        public event EventHandler OnMutexFailure;
+        public event EventHandler OnWriteUserString;
+        public event EventHandler OnReadUserString;
         /// <summary>
         /// Called from the multicaster; does nothing when no handler is attached.
         /// </summary>
-        internal void RaiseOnOnSecondaryInstance(object sender, System.EventArgs e)
+        internal void RaiseOnOnSecondaryInstance(object sender, EventArgs e)
         {
             if (OnSecondaryInstance != null) OnSecondaryInstance(sender, e);
         }
-        internal void RaiseOnOnMapFileFailure(object sender, System.EventArgs e)
+        internal void RaiseOnOnMapFileFailure(object sender, EventArgs e)
         {
             if (OnMapFileFailure != null) OnMapFileFailure(sender, e);
         }
-        internal void RaiseOnOnMutexFailure(object sender, System.EventArgs e)
+        internal void RaiseOnOnMutexFailure(object sender, EventArgs e)
         {
             if (OnMutexFailure != null) OnMutexFailure(sender, e);
         }
-        internal void RaiseOnOnWriteUserString(object sender, System.EventArgs e)
+        internal void RaiseOnOnWriteUserString(object sender, EventArgs e)
         {
             if (OnWriteUserString != null) OnWriteUserString(sender, e);
         }
-        internal void RaiseOnOnReadUserString(object sender, System.EventArgs e)
+        internal void RaiseOnOnReadUserString(object sender, EventArgs e)
         {
             if (OnReadUserString != null) OnReadUserString(sender, e);
         }
@@ -485,11 +481,11 @@ namespace AxTellTailXControl1
     [ClassInterface(ClassInterfaceType.None)]
     public class AxTellTailXEventMulticaster : TellTailXControl1.ITellTailXEvents
     {
-        AxTellTailXControl1.AxTellTailX parent;
+        AxTellTailX parent;
         /// <summary>
         /// The parent must be non-null, because each callback dereferences it without a check.
         /// </summary>
-        public AxTellTailXEventMulticaster(AxTellTailXControl1.AxTellTailX parent)
+        public AxTellTailXEventMulticaster(AxTellTailX parent)
         {
             this.parent = parent;
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Resources;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
@@ -72,7 +71,7 @@ namespace GradDlgXControl1
 		{
 			if (m_OnContextHelpDelegate != null)
 			{
-                m_OnContextHelpDelegate(HelpCtx);
+				m_OnContextHelpDelegate(HelpCtx);
 			}
 		}
 

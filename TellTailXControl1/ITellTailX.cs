@@ -1,10 +1,7 @@
 namespace TellTailXControl1
 {
-    using System;
     using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
-    using System.Security;
-    using System.Security.Permissions;
 
     [ComVisible(false)]
     public delegate void ITellTailXEvents_OnMapFileFailureEventHandler();

@@ -3,7 +3,6 @@ namespace TellTailXControl1
     using System;
     using System.Collections;
     using System.Reflection;
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
     using System.Runtime.InteropServices.ComTypes;
     using System.Threading;
@@ -14,13 +13,13 @@ namespace TellTailXControl1
         /// Set by the constructor. The connection point and the sink list are fetched from it
         /// lazily by Init, and dropped again when the last handler is removed.
         /// </summary>
-        private System.Runtime.InteropServices.ComTypes.IConnectionPointContainer m_ConnectionPointContainer = null;
+        private IConnectionPointContainer m_ConnectionPointContainer = null;
         /// <summary>
         /// One helper per added handler, each with its own Advise cookie. It is null until the
         /// first add and again after the last remove.
         /// </summary>
         private ArrayList m_aEventSinkHelpers = null;
-        private System.Runtime.InteropServices.ComTypes.IConnectionPoint m_ConnectionPoint = null;
+        private IConnectionPoint m_ConnectionPoint = null;
 
         /// <summary>
         /// Runs under the lock on the first add, or on the first add after the list was emptied. If
@@ -52,11 +51,11 @@ namespace TellTailXControl1
                 // handlers are added for the same event.
                 ITellTailXEvents_SinkHelper pSink = new ITellTailXEvents_SinkHelper();
                 int pdwCookie;
-                
+
                 // Advise runs before the sink joins the list. If it throws, nothing is added, but
                 // the connection point fetched by Init is kept.
                 m_ConnectionPoint.Advise(pSink, out pdwCookie);
-                
+
                 pSink.m_dwCookie = pdwCookie;
                 pSink.m_OnSecondaryInstanceDelegate = value;
                 m_aEventSinkHelpers.Add(pSink);
@@ -130,9 +129,9 @@ namespace TellTailXControl1
 
                 ITellTailXEvents_SinkHelper pSink = new ITellTailXEvents_SinkHelper();
                 int pdwCookie;
-                
+
                 m_ConnectionPoint.Advise(pSink, out pdwCookie);
-                
+
                 pSink.m_dwCookie = pdwCookie;
                 pSink.m_OnMapFileFailureDelegate = value;
                 m_aEventSinkHelpers.Add(pSink);
@@ -190,9 +189,9 @@ namespace TellTailXControl1
 
                 ITellTailXEvents_SinkHelper pSink = new ITellTailXEvents_SinkHelper();
                 int pdwCookie;
-                
+
                 m_ConnectionPoint.Advise(pSink, out pdwCookie);
-                
+
                 pSink.m_dwCookie = pdwCookie;
                 pSink.m_OnMutexFailureDelegate = value;
                 m_aEventSinkHelpers.Add(pSink);
@@ -250,9 +249,9 @@ namespace TellTailXControl1
 
                 ITellTailXEvents_SinkHelper pSink = new ITellTailXEvents_SinkHelper();
                 int pdwCookie;
-                
+
                 m_ConnectionPoint.Advise(pSink, out pdwCookie);
-                
+
                 pSink.m_dwCookie = pdwCookie;
                 pSink.m_OnWriteUserStringDelegate = value;
                 m_aEventSinkHelpers.Add(pSink);
@@ -310,9 +309,9 @@ namespace TellTailXControl1
 
                 ITellTailXEvents_SinkHelper pSink = new ITellTailXEvents_SinkHelper();
                 int pdwCookie;
-                
+
                 m_ConnectionPoint.Advise(pSink, out pdwCookie);
-                
+
                 pSink.m_dwCookie = pdwCookie;
                 pSink.m_OnReadUserStringDelegate = value;
                 m_aEventSinkHelpers.Add(pSink);
@@ -364,7 +363,7 @@ namespace TellTailXControl1
         /// </summary>
         public ITellTailXEvents_EventProvider(object pContainer)
         {
-            this.m_ConnectionPointContainer = (System.Runtime.InteropServices.ComTypes.IConnectionPointContainer) pContainer;
+            this.m_ConnectionPointContainer = (IConnectionPointContainer) pContainer;
         }
 
         public void Dispose()

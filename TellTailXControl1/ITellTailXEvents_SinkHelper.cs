@@ -1,8 +1,6 @@
 namespace TellTailXControl1
 {
-    using System.Runtime.CompilerServices;
     using System.Runtime.InteropServices;
-    using System.Runtime.InteropServices.ComTypes;
 
     [ComVisible(false)]
     public delegate void ITellTailXEvents_OnWriteUserStringEventHandler();
@@ -27,7 +25,7 @@ namespace TellTailXControl1
         public int m_dwCookie;
         public ITellTailXEvents_OnWriteUserStringEventHandler m_OnWriteUserStringDelegate;
         public ITellTailXEvents_OnReadUserStringEventHandler m_OnReadUserStringDelegate;
-        public ITellTailXEvents_OnSecondaryInstanceEventHandler m_OnSecondaryInstanceDelegate;        
+        public ITellTailXEvents_OnSecondaryInstanceEventHandler m_OnSecondaryInstanceDelegate;
         public ITellTailXEvents_OnMapFileFailureEventHandler m_OnMapFileFailureDelegate;
         public ITellTailXEvents_OnMutexFailureEventHandler m_OnMutexFailureDelegate;
 
